@@ -317,7 +317,7 @@ namespace ZenviNo
 			cbx_polarity.BackColor = System.Drawing.Color.White;
 			cbx_polarity.CanEdit = false;
 			cbx_polarity.Font = new System.Drawing.Font("微软雅黑", 9f);
-			cbx_polarity.Items = new string[2] { "true", "flase" };
+			cbx_polarity.Items = new string[2] { "true", "false" };
 			cbx_polarity.Location = new System.Drawing.Point(89, 314);
 			cbx_polarity.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
 			cbx_polarity.Name = "cbx_polarity";

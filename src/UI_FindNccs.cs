@@ -178,7 +178,7 @@ namespace ZenviNo
 			stopwatch.Start();
 			m_findModels.ExeModule();
 			long elapsedMilliseconds = stopwatch.ElapsedMilliseconds;
-			label23.Text = string.Format("{0}ms", elapsedMilliseconds.ToString());
+			label8.Text = string.Format("{0}ms", elapsedMilliseconds.ToString());
 		}
 
 		private void linkControls1_LinkChanged(object sender, EventArgs e)

@@ -222,7 +222,7 @@ namespace ZenviNo
                 panel4.Visible = true;
                 cNumleve.TextStr = "自定义";
                 cMinContrast.Value = s_FindModels.Listmodels[s_FindModels.Selectindex-1].starnum;
-                cNumericUpDown1.Value = s_FindModels.Listmodels[s_FindModels.Selectindex-1].starnum;
+                cNumericUpDown1.Value = s_FindModels.Listmodels[s_FindModels.Selectindex-1].endnum;
 
             }
 
