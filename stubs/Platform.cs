@@ -119,6 +119,19 @@ namespace QT.VisionWindow
         }
 
         public ModuleObjBase ModuleObjBase { get; set; }
+
+        /// <summary>As on the platform's host, a failure while loading is logged and the dialog still opens.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            try
+            {
+                base.OnLoad(e);
+            }
+            catch (Exception ex)
+            {
+                Log.SaveError(ex);
+            }
+        }
     }
 }
 
