@@ -111,6 +111,17 @@ namespace ZenviNo.Tests
             return dialog;
         }
 
+        /// <summary>Publishes another image under the link, as the image acquisition tool does on its next run.</summary>
+        public static void Publish(string image) =>
+            Kintai.Vision.Links.Publish("图像采集.图像", Kintai.VisionandPlc.DataType.image, new HalconDotNet.HImage(image));
+
+        /// <summary>Runs 测试 and returns the result grid.</summary>
+        public static object[][] Test(UI_FindNccs form)
+        {
+            Click(form, "button3");
+            return Results(form);
+        }
+
         public static object[][] Results(UI_FindNccs form) =>
             form.dgv_matchResult.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray()).ToArray();
 
