@@ -275,8 +275,8 @@ namespace ZenviNo
                 if (showCross)
                 {
                     HRegion line1 = new HRegion(), line2 = new HRegion();
-                    line1.GenRectangle2(r.row, r.column, r.angle, 8, 0.5);
-                    line2.GenRectangle2(r.row, r.column, r.angle + Math.PI / 2, 8, 0.5);
+                    line1.GenRectangle2(r.row, r.column, r.angle, 8, 1);
+                    line2.GenRectangle2(r.row, r.column, r.angle + Math.PI / 2, 8, 1);
                     window.DispObj(line1.Union2(line2), "red");
                 }
                 if (showIndex)

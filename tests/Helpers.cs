@@ -125,6 +125,22 @@ namespace ZenviNo.Tests
         public static object[][] Results(UI_FindNccs form) =>
             form.dgv_matchResult.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray()).ToArray();
 
+        /// <summary>Whether a pixel of the window near the image point (row, column) fits the test, as the window shows it.</summary>
+        public static bool Shows(HWindow_Final window, double row, double column, Func<Color, bool> test)
+        {
+            using (var bmp = new Bitmap(window.Width, window.Height))
+            {
+                window.DrawToBitmap(bmp, new Rectangle(0, 0, window.Width, window.Height));
+                float scale = Math.Min(window.ClientSize.Width / (float)window.Image.Width, window.ClientSize.Height / (float)window.Image.Height);
+                int x = (int)((window.ClientSize.Width - window.Image.Width * scale) / 2 + (column + 0.5) * scale);
+                int y = (int)((window.ClientSize.Height - window.Image.Height * scale) / 2 + (row + 0.5) * scale);
+                for (int i = -3; i <= 3; i++)
+                    for (int j = -3; j <= 3; j++)
+                        if (test(bmp.GetPixel(x + j, y + i))) return true;
+                return false;
+            }
+        }
+
         public static double Cell(object[] row, int column) => Convert.ToDouble(row[column]);
     }
 }
