@@ -82,19 +82,8 @@ namespace plugins
 namespace QT.VisionWindow
 {
     /// <summary>The base of a tool's dialogs.</summary>
-    public class UI_Basewin : Form
+    public class UI_Basewin : UI_Base
     {
-        protected Label lbl_title = new Label { Location = new Point(8, 5), AutoSize = true, ForeColor = Color.White };
-
-        public UI_Basewin()
-        {
-            FormBorderStyle = FormBorderStyle.None;
-            StartPosition = FormStartPosition.CenterScreen;
-            Controls.Add(lbl_title);
-        }
-
-        public ModuleObjBase ModuleObjBase { get; set; }
-
         /// <summary>As on the platform's host, a failure while loading is logged and the dialog still opens.</summary>
         protected override void OnLoad(EventArgs e)
         {
