@@ -51,21 +51,25 @@ namespace ChoiceTech.Halcon.Control
         /// <summary>Shows an image in place of what was shown; no image shows an empty window.</summary>
         public void HobjectToHimage(HObject image)
         {
-            h_Image = image as HImage;
-            Image = null;
-            if (h_Image != null)
+            if (image != h_Image)
             {
-                var bmp = new Bitmap(h_Image.width, h_Image.height, PixelFormat.Format32bppArgb);
-                var px = new int[h_Image.width * h_Image.height];
-                for (int i = 0; i < px.Length; i++)
-                    px[i] = unchecked((int)0xFF000000) | h_Image.data[i] * 0x10101;
-                Put(bmp, px);
-                Image = bmp;
+                h_Image = image as HImage;
+                Image = h_Image == null ? null : Picture(h_Image);
             }
             overlays.Clear();
             texts.Clear();
             rois = new List<ROI>();
             Redraw();
+        }
+
+        private static Bitmap Picture(HImage image)
+        {
+            var bmp = new Bitmap(image.width, image.height, PixelFormat.Format32bppArgb);
+            var px = new int[image.width * image.height];
+            for (int i = 0; i < px.Length; i++)
+                px[i] = unchecked((int)0xFF000000) | image.data[i] * 0x10101;
+            Put(bmp, px);
+            return bmp;
         }
 
         /// <summary>Draws a region over the shown image in a named colour, until the next image.</summary>

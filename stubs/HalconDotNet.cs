@@ -265,8 +265,8 @@ namespace HalconDotNet
         /// <summary>numLevels and angleStep take a number or 'auto'; metric 'use_polarity' or an 'ignore_…' polarity.</summary>
         public void CreateNccModel(HImage template, HTuple numLevels, double angleStart, double angleExtent, HTuple angleStep, string metric)
         {
-            var region = template.domain ?? HRegion.Make(0, 0, template.height - 1, template.width - 1, (r, c) => true);
-            region = region.Intersection(HRegion.Make(0, 0, template.height - 1, template.width - 1, (r, c) => true));
+            var whole = HRegion.Make(0, 0, template.height - 1, template.width - 1, (r, c) => true);
+            var region = (template.domain ?? whole).Intersection(whole);
             if (region.Empty) throw new ArgumentException("HALCON: the template region is empty");
             this.template = template.ReduceDomain(region);
             region.AreaCenter(out HTuple row, out HTuple col);
@@ -279,9 +279,9 @@ namespace HalconDotNet
             this.angleStep = angleStep.IsString ? Math.Atan(1 / Math.Max(radius, 1)) : angleStep.D;
             int want = numLevels.IsString ? 10 : Math.Max(1, (int)numLevels.D), least = numLevels.IsString ? 64 : 16;
             pyramid = null;
+            var built = Pyramid(want);
             levels = 1;
-            while (levels < want && Pyramid(levels + 1)[levels].t.Length >= least) levels++;
-            pyramid = null;
+            while (levels < want && built[levels].t.Length >= least) levels++;
         }
 
         /// <summary>Halves an image (2×2 mean) count - 1 times.</summary>
