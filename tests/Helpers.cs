@@ -90,14 +90,19 @@ namespace ZenviNo.Tests
             Mouse(window, "MouseUp", row1, column1);
         }
 
-        /// <summary>Adds a template, opens its dialog with a double-click, and returns the dialog.</summary>
-        public static UI_SetModels AddAndOpen(UI_FindNccs form)
+        /// <summary>Opens a template's dialog with a double-click on its row, and returns the dialog.</summary>
+        public static UI_SetModels OpenDialog(UI_FindNccs form, int row)
         {
-            Click(form, "button5");
-            int row = form.dataGridView1.Rows.Count - 1;
             Raise(form.dataGridView1, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, row));
             Application.DoEvents();
             return UI_SetModels.Instance;
+        }
+
+        /// <summary>Adds a template and opens its dialog.</summary>
+        public static UI_SetModels AddAndOpen(UI_FindNccs form)
+        {
+            Click(form, "button5");
+            return OpenDialog(form, form.dataGridView1.Rows.Count - 1);
         }
 
         /// <summary>Learns a new template from the rectangle (row0, column0)–(row1, column1); setup sets the dialog's parameters first.</summary>

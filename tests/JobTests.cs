@@ -114,8 +114,7 @@ namespace ZenviNo.Tests
         {
             var form = UI.Open(UI.Image((150, 200, 0)));
             UI.Click(UI.Learn(form, 100, 150, 200, 250), "button4");
-            UI.Raise(form.dataGridView1, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
-            var dialog = UI_SetModels.Instance;
+            var dialog = UI.OpenDialog(form, 0);
             UI.Find<CTextBox>(dialog, "cTextBox1").TextStr = "圆板";
             Assert.Equal(new[] { "1" }, Names(form));
             UI.Click(dialog, "button4");
@@ -187,8 +186,7 @@ namespace ZenviNo.Tests
             dialog.cNumleve.TextStr = "自定义";
             Assert.True(model.Numtype);
             UI.Click(dialog, "button4");
-            UI.Raise(form.dataGridView1, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
-            dialog = UI_SetModels.Instance;
+            dialog = UI.OpenDialog(form, 0);
             Assert.True(dialog.panel4.Visible);
             Assert.Equal(4, dialog.cMinContrast.Value);
             Assert.Equal(-2, dialog.cNumericUpDown1.Value);

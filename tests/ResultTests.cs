@@ -39,8 +39,7 @@ namespace ZenviNo.Tests
             tool.Listmodels.Add(back);
             form.LoadVariable();
             Assert.Equal(2, UI.Test(form).Length);
-            UI.Raise(form.dataGridView1, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 2));
-            var dialog = UI_SetModels.Instance;
+            var dialog = UI.OpenDialog(form, 2);
             UI.Click(dialog, "button6");
             UI.Drag(dialog.hWindow_Final1, 100, 150, 200, 250);
             UI.Click(dialog, "button13");
