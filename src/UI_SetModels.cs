@@ -249,15 +249,11 @@ namespace ZenviNo
                 s_FindModels.Listmodels[s_FindModels.Selectindex - 1].M_regions[0].getRegion().AreaCenter(out Column2, out Row2);
                 s_FindModels.Listmodels[s_FindModels.Selectindex - 1].contour = s_FindModels.Listmodels[s_FindModels.Selectindex - 1].M_regions[0].getRegion();
             }
-            // This runs after either branch, so the offset below is always taken from
-            // M_regions[0], never from the stored contour.
-            s_FindModels.Listmodels[s_FindModels.Selectindex - 1].M_regions[0].getRegion().AreaCenter(out Column2, out Row2);
-            // Two pure shifts applied to the identity matrix. The first subtracts the values read
-            // from M_regions[0], the second adds the position returned by the search.
+            // Two pure shifts applied to the identity matrix. The first subtracts the centre chosen
+            // above, the second adds the position returned by the search.
             homMat2D = homMat2D.HomMat2dTranslate(-Column2, -Row2);
             homMat2D = homMat2D.HomMat2dTranslate(Column, Ro);
-            // The shifted region replaces the stored contour. Each time the dialog loads, the
-            // shift starts from wherever the previous load left it.
+            // The shifted region replaces the stored contour.
             s_FindModels.Listmodels[s_FindModels.Selectindex - 1].contour = homMat2D.AffineTransRegion(s_FindModels.Listmodels[s_FindModels.Selectindex - 1].contour, "nearest_neighbor");
 
             hWindow_Final1.DispObj(s_FindModels.Listmodels[s_FindModels.Selectindex - 1].contour, "green");

@@ -228,5 +228,30 @@ namespace ZenviNo.Tests
             Assert.Equal(101 * 101 - mask, Area(model.contour));
             form.Close();
         }
+
+        [Fact]
+        public void MaskedTemplate_KeepsItsOutlineWhenTheDialogIsReopened()
+        {
+            var form = UI.Open(UI.Image((150, 200, 0)));
+            var dialog = UI.Learn(form, 100, 150, 200, 250);
+            var model = UI.Tool(form).Listmodels[0];
+            UI.Find<TabControl>(dialog, "tabControl1").SelectedIndex = 1;
+            UI.Click(dialog, "button9");
+            UI.Click(dialog, "radioButton2");
+            UI.Mouse(dialog.hWindow_Final1, "MouseDown", 120, 170);
+            UI.Click(dialog, "radioButton1");
+            UI.Click(dialog, "button14");
+            double area = model.contour.AreaCenter(out HTuple row, out HTuple column).D;
+            Assert.True(area < 101 * 101);
+            for (int i = 0; i < 2; i++)
+            {
+                UI.Click(dialog, "button4");
+                dialog = UI.OpenDialog(form, 0);
+                Assert.Equal(area, model.contour.AreaCenter(out HTuple reopenedRow, out HTuple reopenedColumn).D);
+                Assert.Equal(row.D, reopenedRow.D, 6);
+                Assert.Equal(column.D, reopenedColumn.D, 6);
+            }
+            form.Close();
+        }
     }
 }
