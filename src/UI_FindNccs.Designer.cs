@@ -9,6 +9,7 @@ namespace ZenviNo
 			if (disposing && components != null)
 			{
 				components.Dispose();
+				FindNccs.Changename -= changestr;
 			}
 			base.Dispose(disposing);
 		}

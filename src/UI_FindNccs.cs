@@ -316,7 +316,7 @@ namespace ZenviNo
 			{
 				m_findModels.Listmodels.RemoveAt(m_findModels.Selectindex - 1);
 				LoadVariable();
-				if (m_findModels.Listmodels.Count > 1)
+				if (m_findModels.Listmodels.Count > 0)
 				{
 					m_findModels.Selectindex = 1;
 				}
@@ -424,7 +424,7 @@ namespace ZenviNo
 				{
 					m_findModels.Listmodels[m_findModels.Selectindex - 1].Modelname = Path.GetFileNameWithoutExtension(saveFileDialog.FileName);
 					IFormatter formatter = new BinaryFormatter();
-					Stream stream = new FileStream(saveFileDialog.FileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None);
+					Stream stream = new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
 					formatter.Serialize(stream, m_findModels.Listmodels[m_findModels.Selectindex - 1]);
 					stream.Close();
 					UI_Out.M_instance.OutputMsg("模板导出成功", Color.Green);
@@ -456,10 +456,12 @@ namespace ZenviNo
 					{
 						m_findModels.Listmodels = new List<Models>();
 					}
-					IFormatter formatter = new BinaryFormatter();
-					Stream stream = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read, FileShare.None);
-					Models models = (Models)formatter.Deserialize(stream);
-					stream.Close();
+					IFormatter formatter = new BinaryFormatter { Binder = new ModelsBinder() };
+					Models models;
+					using (Stream stream = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read, FileShare.None))
+					{
+						models = (Models)formatter.Deserialize(stream);
+					}
 					if (models != null)
 					{
 						m_findModels.Listmodels.Add(models);
@@ -470,8 +472,10 @@ namespace ZenviNo
 						UI_Out.M_instance.OutputMsg("未加载模板", Color.Red);
 					}
 				}
-				catch
+				catch (Exception ex)
 				{
+					Log.SaveError(ex);
+					UI_Out.M_instance.OutputMsg("未加载模板", Color.Red);
 				}
 			}
 			catch (Exception ex)
@@ -496,6 +500,32 @@ namespace ZenviNo
 		private void dgv_matchResult_CellClick_1(object sender, DataGridViewCellEventArgs e)
 		{
 			m_findModels.ClickResultDgv(e);
+		}
+
+		/// <summary>
+		/// 导入模板时只还原模板用到的类型：本程序、HALCON 与 ROI 所在程序集中的类型，及元素为这些类型或基本类型的 List；其余类型抛出异常。
+		/// </summary>
+		private sealed class ModelsBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName, true);
+				if (!Allowed(type))
+				{
+					throw new SerializationException("模板文件含有不允许的类型：" + type.FullName);
+				}
+				return type;
+			}
+
+			private static bool Allowed(Type type)
+			{
+				if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				{
+					return Allowed(type.GetGenericArguments()[0]);
+				}
+				return type.IsPrimitive || type.Assembly == typeof(Models).Assembly
+					|| type.Assembly == typeof(HalconDotNet.HObject).Assembly || type.Assembly == typeof(ROI).Assembly;
+			}
 		}
 	}
 }

@@ -340,6 +340,7 @@ namespace ZenviNo
 
                 s_FindModels.Work(sender);
                 hWindow_Final1.HobjectToHimage(s_FindModels.Listmodels[s_FindModels.Selectindex - 1].Modelimage);
+                hWindow_Final1.DispObj(s_FindModels.Listmodels[s_FindModels.Selectindex - 1].contour, "green");
             }
             catch (Exception ex)
             {
@@ -571,6 +572,16 @@ namespace ZenviNo
                     break;
 
             }
+        }
+
+        private void cMinContrast_ValueChanged(double value)
+        {
+            s_FindModels.Listmodels[s_FindModels.Selectindex - 1].starnum = (int)value;
+        }
+
+        private void cNumericUpDown1_ValueChanged(double value)
+        {
+            s_FindModels.Listmodels[s_FindModels.Selectindex - 1].endnum = (int)value;
         }
 
         private void button12_Click(object sender, EventArgs e)
@@ -807,6 +818,7 @@ namespace ZenviNo
             cNumericUpDown1.Size = new Size(116, 28);
             cNumericUpDown1.TabIndex = 229;
             cNumericUpDown1.Value = 0D;
+            cNumericUpDown1.ValueChanged += cNumericUpDown1_ValueChanged;
             cMinContrast.BackColor = Color.White;
             cMinContrast.DecimalPlaces = 0;
             cMinContrast.Font = new Font("微软雅黑", 9F);
@@ -821,6 +833,7 @@ namespace ZenviNo
             cMinContrast.Size = new Size(116, 28);
             cMinContrast.TabIndex = 228;
             cMinContrast.Value = 0D;
+            cMinContrast.ValueChanged += cMinContrast_ValueChanged;
             panel10.BackColor = Color.FromArgb(26, 106, 175);
             panel10.Location = new Point(6, 57);
             panel10.Name = "panel10";

@@ -116,6 +116,22 @@ namespace ZenviNo.Tests
             return dialog;
         }
 
+        /// <summary>Answers the next file dialog as a user does: types path as the file name and clicks Open or Save.</summary>
+        public static void AnswerFileDialog(string path)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog == null) return;
+                timer.Dispose();
+                // Mono's file dialog: the first plain combo box holds the filter, the second the file name.
+                dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = path;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
         /// <summary>Publishes another image under the link, as the image acquisition tool does on its next run.</summary>
         public static void Publish(string image) =>
             Kintai.Vision.Links.Publish("图像采集.图像", Kintai.VisionandPlc.DataType.image, new HalconDotNet.HImage(image));

@@ -44,9 +44,12 @@ namespace ZenviNo.Tests
             Assert.Equal(1, tool.Selectindex);
             UI.Click(form, "button6");
             Assert.Equal(new[] { "3" }, Names(form));
+            Assert.Equal(1, tool.Selectindex);
+            UI.Click(form, "button6");
+            Assert.Empty(Names(form));
             Assert.Equal(-1, tool.Selectindex);
             UI.Click(form, "button6");
-            Assert.Equal(new[] { "3" }, Names(form));
+            Assert.Empty(Names(form));
             form.Close();
         }
 
@@ -185,11 +188,13 @@ namespace ZenviNo.Tests
             Assert.InRange(UI.Cell(rows[0], 5), 17, 23);
             dialog.cNumleve.TextStr = "自定义";
             Assert.True(model.Numtype);
+            dialog.cMinContrast.Value = 2;
+            dialog.cNumericUpDown1.Value = -1;
             UI.Click(dialog, "button4");
             dialog = UI.OpenDialog(form, 0);
             Assert.True(dialog.panel4.Visible);
-            Assert.Equal(4, dialog.cMinContrast.Value);
-            Assert.Equal(-2, dialog.cNumericUpDown1.Value);
+            Assert.Equal(2, dialog.cMinContrast.Value);
+            Assert.Equal(-1, dialog.cNumericUpDown1.Value);
             form.Close();
         }
 

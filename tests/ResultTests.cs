@@ -24,8 +24,12 @@ namespace ZenviNo.Tests
             var form = UI.Open(UI.Image((150, 200, 0)));
             UI.Learn(form, 100, 150, 200, 250);
             var tool = UI.Tool(form);
-            tool.Listmodels.Add(RoundTrip(tool.Listmodels[0]));
-            form.LoadVariable();
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".model");
+            UI.AnswerFileDialog(file);
+            form.dataGridView1.ContextMenuStrip.Items[0].PerformClick();
+            UI.AnswerFileDialog(file);
+            form.dataGridView1.ContextMenuStrip.Items[1].PerformClick();
+            Assert.Equal(2, tool.Listmodels.Count);
             form.nud_matchNum.Value = 5;
             form.cNumericUpDown2.Value = 1;
             var rows = UI.Test(form);
@@ -45,7 +49,23 @@ namespace ZenviNo.Tests
             UI.Click(dialog, "button13");
             Assert.Equal("成功", dialog.label14.Text);
             Assert.Equal(3, UI.Test(form).Length);
+
+            var foreign = new Models(4, tool.standardImage);
+            foreign.M_regions.Add(new ForeignROI());
+            using (var stream = File.Create(file)) new BinaryFormatter().Serialize(stream, foreign);
+            UI.AnswerFileDialog(file);
+            form.dataGridView1.ContextMenuStrip.Items[1].PerformClick();
+            Assert.Equal(3, tool.Listmodels.Count);
             form.Close();
+        }
+
+        /// <summary>A region type that the tool doesn't know, as a template file from elsewhere may hold.</summary>
+        [System.Serializable]
+        private class ForeignROI : ViewWindow.Model.ROI
+        {
+            public override HalconDotNet.HRegion getRegion() => new HalconDotNet.HRegion();
+
+            internal override void FromDrag(double row0, double column0, double row1, double column1) { }
         }
 
         [Theory]
